@@ -186,12 +186,15 @@ namespace AutoGRAPHMonitor
                 {typeof(DateTime), (current, prev, paramValue, paramValue2, linkedObjects) => false},
                 {typeof(Guid), (current, prev, paramValue, paramValue2, linkedObjects) => false}
             };
+        /// <summary>
+        /// The range is value &gt;= paramValue and value &lt; paramValue2.
+        /// </summary>
         static readonly Dictionary<Type, RuleSettingComparers.ComparerDelegate> ComparerRange = new Dictionary<Type, RuleSettingComparers.ComparerDelegate>()
             {
-                {typeof(byte), (current, prev, paramValue, paramValue2, linkedObjects) => false},
-                {typeof(int), (current, prev, paramValue, paramValue2, linkedObjects) => false},
-                {typeof(double), (current, prev, paramValue, paramValue2, linkedObjects) => false},
-                {typeof(DateTime), (current, prev, paramValue, paramValue2, linkedObjects) => false},
+                {typeof(byte), (current, prev, paramValue, paramValue2, linkedObjects) => (byte)current >= (byte)paramValue && (byte)current < (byte)paramValue2 && !((byte)prev >= (byte)paramValue && (byte)prev < (byte)paramValue2)},
+                {typeof(int), (current, prev, paramValue, paramValue2, linkedObjects) => (int)current >= (int)paramValue && (int)current < (int)paramValue2 && !((int)prev >= (int)paramValue && (int)prev < (int)paramValue2)},
+                {typeof(double), (current, prev, paramValue, paramValue2, linkedObjects) => (double)current >= (double)paramValue && (double)current < (double)paramValue2 && !((double)prev >= (double)paramValue && (double)prev < (double)paramValue2)},
+                {typeof(DateTime), (current, prev, paramValue, paramValue2, linkedObjects) => (DateTime)current >= (DateTime)paramValue && (DateTime)current < (DateTime)paramValue2 && !((DateTime)prev >= (DateTime)paramValue && (DateTime)prev < (DateTime)paramValue2)},
                 {typeof(Guid), (current, prev, paramValue, paramValue2, linkedObjects) => false}
             };
 
