@@ -94,15 +94,13 @@ namespace AutoGRAPHMonitor
         /// </summary>
         internal Dictionary<Guid, GroupOrElementInfo> GetLinkedElements(Dictionary<Guid, GroupOrElementInfo> elements)
         {
-            var result = new Dictionary<Guid, GroupOrElementInfo>();
-
             if (Value1 is Guid)
             {
                 // ToDictionary throws if the flattened tree holds the same GUID twice.
                 return elements[(Guid)Value1].Flatten().ToDictionary(p => p.GUID, p => p);
             }
 
-            return result;
+            return new Dictionary<Guid, GroupOrElementInfo>();
         }
     }
 
